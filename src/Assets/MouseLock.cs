@@ -112,3 +112,5 @@ public class MouseLock : MonoBehaviour
     }
 
 }
+
+public enum RotationAxes { MouseXAndY, MouseX, MouseY }

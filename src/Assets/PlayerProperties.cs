@@ -43,6 +43,11 @@ public class PlayerProperties : MonoBehaviour
     public virtual void savePlayerProperties()
     {
         print("savePlayerProperties");
+        PlayerPrefs.SetInt("playerAmmos", this.playerAmmos);
+        PlayerPrefs.SetInt("playerArmorPower", this.playerArmorPower);
+        PlayerPrefs.SetInt("playerGernadesHave", this.playerGernadesHave);
+        PlayerPrefs.SetFloat("playerHealth", this.playerHealth);
+        PlayerPrefs.Save();
     }
 
     public virtual void Main()
