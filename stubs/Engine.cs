@@ -113,8 +113,9 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime => 0.02f;
-        public static float time => (float)(Engine.frame * 0.02);
+        const double step = 0.02;
+        public static float deltaTime => (float)step;
+        public static float time => (float)(Engine.frame * step);
     }
 
     public static class Screen

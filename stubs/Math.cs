@@ -81,9 +81,9 @@ namespace UnityEngine
             a = N.Vector3.Normalize(a);
             b = N.Vector3.Normalize(b);
             float angle = MathF.Acos(Math.Clamp(N.Vector3.Dot(a, b), -1f, 1f));
+            if (angle < 1e-6f) return (N.Quaternion.Identity, 0);
             var axis = N.Vector3.Cross(a, b);
             if (axis.LengthSquared() < 1e-12f) axis = N.Vector3.Cross(a, MathF.Abs(a.X) < 0.9f ? N.Vector3.UnitX : N.Vector3.UnitY);
-            if (angle < 1e-6f) return (N.Quaternion.Identity, 0);
             return (N.Quaternion.CreateFromAxisAngle(N.Vector3.Normalize(axis), MathF.Min(angle, maxRadians)), angle);
         }
 

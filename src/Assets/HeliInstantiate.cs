@@ -17,7 +17,6 @@ public class HeliInstantiate : MonoBehaviour
 
     public virtual void Start()
     {
-        isRotateTowardsPlayer = false;
         this.heli = (GameObject) Instantiate(this.heliPrefab, this.transform.position, this.transform.rotation);
     }
 
