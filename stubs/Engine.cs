@@ -118,9 +118,13 @@ namespace UnityEngine
         public static float time => (float)(Engine.frame * step);
     }
 
+    // Like the engine, the size is refused to a component's constructor.
     public static class Screen
     {
-        public static int width = 1280, height = 720;
+        internal static bool constructing;
+        static int Size(int n) => constructing ? throw new InvalidOperationException("Screen in a constructor") : n;
+        public static int width => Size(1280);
+        public static int height => Size(720);
     }
 
     public enum KeyCode { Escape = 27 }

@@ -76,7 +76,9 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
+            Screen.constructing = true;
             var component = new T { gameObject = this };
+            Screen.constructing = false;
             foreach (var field in typeof(T).GetFields().Where(f => f.FieldType == typeof(GUIStyle)))
                 field.SetValue(component, new GUIStyle { name = field.Name });
             components.Add(component);

@@ -26,7 +26,6 @@ public class MouseLock : MonoBehaviour
         this.maximumX = 360f;
         this.minimumY = -20f;
         this.maximumY = 20f;
-        rectRotate = new Rect(0, 0, Screen.width - Screen.width * 0.15f, Screen.height);
     }
 
     public virtual void Update()
@@ -92,6 +91,7 @@ public class MouseLock : MonoBehaviour
         if (this.GetComponent<Rigidbody>())
             this.GetComponent<Rigidbody>().freezeRotation = true;
         this.originalRotation = this.transform.localRotation;
+        rectRotate = new Rect(0, 0, Screen.width - Screen.width * 0.15f, Screen.height);
     }
 
     public virtual float ClampAngle(float angle, float min, float max)

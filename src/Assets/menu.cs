@@ -31,12 +31,12 @@ public class menu : MonoBehaviour
 
     public menu()
     {
-        this.SW = (float) UnityEngine.Screen.width;
-        this.SH = (float) UnityEngine.Screen.height;
     }
 
     public virtual void Start()
     {
+        this.SW = (float) UnityEngine.Screen.width;
+        this.SH = (float) UnityEngine.Screen.height;
 		if(PlayerPrefs.GetString("MusicOn") == "False")
         {
             PlayerPrefs.SetString("MusicOn", "False");
