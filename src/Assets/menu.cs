@@ -35,8 +35,8 @@ public class menu : MonoBehaviour
 
     public virtual void Start()
     {
-        this.SW = (float) UnityEngine.Screen.width;
-        this.SH = (float) UnityEngine.Screen.height;
+        this.SW = Screen.width;
+        this.SH = Screen.height;
 		if(PlayerPrefs.GetString("MusicOn") == "False")
         {
             PlayerPrefs.SetString("MusicOn", "False");
@@ -177,7 +177,7 @@ public class menu : MonoBehaviour
 
     public virtual IEnumerator Load()
     {
-		Handheld.SetActivityIndicatorStyle(UnityEngine.AndroidActivityIndicatorStyle.Large);
+		Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Large);
         Handheld.StartActivityIndicator();
         yield return new WaitForSeconds(0);
     }
