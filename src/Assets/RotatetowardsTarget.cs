@@ -21,8 +21,6 @@ public class RotatetowardsTarget : MonoBehaviour
 
     public static void rotateTowardPoint(GameObject target, GameObject objectPos)
     {
-        target = target;
-
         // Find the vector pointing from our position to the target
         Vector3 _direction = target.transform.position - objectPos.transform.position;
         float speed = 2 * Time.deltaTime;
