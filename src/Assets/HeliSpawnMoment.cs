@@ -23,7 +23,7 @@ public class HeliSpawnMoment : MonoBehaviour
         {
             this.random = UnityEngine.Random.Range(0, 3);
 
-            this.transform.position = HeliSpawn[this.random].gameObject.transform.position;
+            this.transform.position = HeliSpawn[this.random].transform.position;
             this.randomTime = Time.time + 20;
         }
     }

@@ -49,7 +49,7 @@ public class aa : MonoBehaviour
         isFire = false;
         prefebgunBullet.SetActive(true);
 
-        Quaternion targetRotation = Quaternion.LookRotation(targetPoint.transform.position - prefebgunBullet.gameObject.transform.position, Vector3.up); //player look at direction
+        Quaternion targetRotation = Quaternion.LookRotation(targetPoint.transform.position - prefebgunBullet.transform.position, Vector3.up); //player look at direction
 		prefebgunBullet.transform.rotation = Quaternion.Slerp(prefebgunBullet.transform.rotation, targetRotation, Time.deltaTime * 2);
 
         prefebgunBullet.GetComponent<Rigidbody>().AddForce(this.transform.TransformDirection((Vector3.forward) * 50000f));

@@ -68,10 +68,10 @@ public class menu : MonoBehaviour
             isQuit = !isQuit;
 
         if(PlayerPrefs.GetString("MusicOn") == "True")
-            MenuAudio.gameObject.SetActive(true);
+            MenuAudio.SetActive(true);
 
         if (PlayerPrefs.GetString("MusicOn") == "False")
-            MenuAudio.gameObject.SetActive(false);
+            MenuAudio.SetActive(false);
     }
 
 
