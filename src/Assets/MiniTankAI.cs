@@ -38,15 +38,15 @@ public class MiniTankAI : MonoBehaviour
 			if(GameObject.Find("PlayerSpawn") == null)
 				return;
 		
-			Vector3 player = GameObject.Find("PlayerSpawn").transform.position; 
+			Vector3 playerPosition = GameObject.Find("PlayerSpawn").transform.position; 
 			
-			Vector3 tanksRotatins = Quaternion.Slerp( this.gameObject.transform.rotation, Quaternion.LookRotation(this.gameObject.transform.position - player) , 2 * Time.deltaTime).eulerAngles;
+			Vector3 tankAngles = Quaternion.Slerp( this.gameObject.transform.rotation, Quaternion.LookRotation(this.gameObject.transform.position - playerPosition) , 2 * Time.deltaTime).eulerAngles;
 
-			tanksRotatins.x = 270;
-			tanksRotatins.z = 0f;
+			tankAngles.x = 270;
+			tankAngles.z = 0f;
 			
 				
-			transform.rotation = Quaternion.Euler(tanksRotatins);
+			transform.rotation = Quaternion.Euler(tankAngles);
 
             if (Time.time > stopMiniTankFireing)
                 Invoke("BulletFire", 0);
