@@ -19,16 +19,16 @@ public class RotatetowardsTarget : MonoBehaviour
     {
     }
 
-    public static void rotateTowardPoint(GameObject target, GameObject objectPos)
+    public static void rotateTowardPoint(GameObject target, GameObject objectToTurn)
     {
         // Find the vector pointing from our position to the target
-        Vector3 _direction = target.transform.position - objectPos.transform.position;
+        Vector3 _direction = target.transform.position - objectToTurn.transform.position;
         float speed = 2 * Time.deltaTime;
         // Rotate the forward vector towards the target direction by one step
-        Vector3 newDirection = Vector3.RotateTowards(objectPos.transform.forward, _direction, speed, 0.0F);
+        Vector3 newDirection = Vector3.RotateTowards(objectToTurn.transform.forward, _direction, speed, 0.0F);
 
         // Calculate a rotation a step closer to the target and applies rotation to this object
-        objectPos.transform.rotation = Quaternion.LookRotation(newDirection);
+        objectToTurn.transform.rotation = Quaternion.LookRotation(newDirection);
     }
 
     public virtual void Main()
