@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The game's jobs, played on the example's scenes through the engine stand-in's frame loop. Each test
+// The game's features, played on the example's scenes through the engine stand-in's frame loop. Each test
 // starts from fresh PlayerPrefs, the clock at 0 and the scripts' statics as the program starts them.
 public class GameTests
 {
